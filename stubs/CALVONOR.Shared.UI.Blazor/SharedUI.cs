@@ -1,0 +1,24 @@
+// Stand-in for the maker's shared Blazor UI library, CALVONOR.Shared.UI.Blazor, which no registry
+// serves: only the members that Governance.Web calls.
+using System;
+
+namespace CALVONOR.Shared.UI.Blazor
+{
+    /// <summary>
+    /// An item of a list whose Id is text; the API's entity list gives an entity Guid here.
+    /// </summary>
+    public record ListItemString(string Id, string Text);
+
+    public record ListItem(Guid Id, string Text);
+}
+
+namespace CALVONOR.Shared.UI.Blazor.Services
+{
+    public class GaNotificationService
+    {
+        /// <summary>
+        /// Shows the message to the user: here, a line on the console's error stream.
+        /// </summary>
+        public void ShowErrorMessage(string message) => Console.Error.WriteLine(message);
+    }
+}
