@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Governance.Utilities.Extensions;
 
 namespace Governance.Utilities.Extensions
@@ -23,16 +24,8 @@ namespace Governance.ViewModel.Extensions
         /// null.
         /// </summary>
         public static string WithWOSTQueryParameters(this string uri, string where, string orderBy, int? skip, int? take)
-        {
-            if (where != null)
-                uri = uri.WithQueryParameter("where", where);
-            if (orderBy != null)
-                uri = uri.WithQueryParameter("orderBy", orderBy);
-            if (skip != null)
-                uri = uri.WithQueryParameter("skip", skip.ToString());
-            if (take != null)
-                uri = uri.WithQueryParameter("take", take.ToString());
-            return uri;
-        }
+            => new (string Name, object Value)[] { ("where", where), ("orderBy", orderBy), ("skip", skip), ("take", take) }
+                .Where(p => p.Value != null)
+                .Aggregate(uri, (current, p) => current.WithQueryParameter(p.Name, p.Value.ToString()));
     }
 }

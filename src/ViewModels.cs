@@ -14,9 +14,6 @@ namespace Governance.ViewModel.Entities
         public string EntityName { get; set; }
     }
 
-    /// <summary>
-    /// One row of the entity grid.
-    /// </summary>
     public class EntityGridRowItemViewModel : EntitySummaryViewModel
     {
     }
@@ -29,14 +26,8 @@ namespace Governance.ViewModel.ManageEntities
 
 namespace Governance.ViewModel.Records
 {
-    /// <summary>
-    /// The entity whose records are exported.
-    /// </summary>
     public record AdvancedExportOptionsViewModel(Guid EntityId);
 
-    /// <summary>
-    /// The record to print and the user selected for it.
-    /// </summary>
     public record PrintRecordOptionsViewModel(Guid RecordId, Guid UserId);
 }
 

@@ -4,9 +4,6 @@ using System;
 
 namespace CALVONOR.Shared.UI.Blazor
 {
-    /// <summary>
-    /// An item of a list whose Id is text; the API's entity list gives an entity Guid here.
-    /// </summary>
     public record ListItemString(string Id, string Text);
 
     public record ListItem(Guid Id, string Text);
