@@ -14,9 +14,7 @@ namespace Governance.ViewModel.Entities
         public string EntityName { get; set; }
     }
 
-    public class EntityGridRowItemViewModel : EntitySummaryViewModel
-    {
-    }
+    public class EntityGridRowItemViewModel : EntitySummaryViewModel { }
 }
 
 namespace Governance.ViewModel.ManageEntities

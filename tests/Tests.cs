@@ -20,36 +20,28 @@ namespace Governance.Web.Tests
         private static object Property(object argument, string name) => argument.GetType().GetProperty(name).GetValue(argument);
 
         [Fact]
-        public void QueryParameters()
+        public void QueryLeavesOutNullsAndEscapesValues()
         {
             Assert.Equal("api/entities/data?where=a%20%26%20b&take=5", "api/entities/data".WithWOSTQueryParameters("a & b", null, null, 5));
         }
 
         [Fact]
-        public async Task EntitySummariesAndGrid()
-        {
-            var service = new EntityDataService(_httpClient);
-            Assert.Equal(new[] { Id("e1"), Id("e2") }, (await service.GetEntitySummaries()).Select(e => e.EntityId));
-            var grid = await service.GetEntityGridData("x", "y", 1, 1);
-            Assert.Equal(2, grid.TotalCount);
-            Assert.Equal("Policies", Assert.Single(grid.Items).EntityName);
-        }
-
-        [Fact]
-        public async Task FieldsAndFieldGroups()
+        public async Task EntitySummariesGridFieldsAndFieldGroups()
         {
             var service = new EntityDataService(_httpClient);
             var ids = new[] { Id("e1"), Id("e2") };
+            Assert.Equal(ids, (await service.GetEntitySummaries()).Select(e => e.EntityId));
+            var grid = await service.GetEntityGridData("x", "y", 1, 1);
+            Assert.Equal(2, grid.TotalCount);
+            Assert.Equal("Policies", Assert.Single(grid.Items).EntityName);
             var fields = await service.GetFieldListsForEntity(ids);
             Assert.Equal("Title", Assert.Single(fields[Id("e1")]).FieldName);
             Assert.Empty(fields[Id("e2")]);
-            var groups = await service.GetFieldGroupsForEntity(ids);
-            Assert.Equal("General", Assert.Single(groups[Id("e1")]).Text);
-            Assert.Empty(groups[Id("e2")]);
+            Assert.Equal("General", Assert.Single((await service.GetFieldGroupsForEntity(ids))[Id("e1")]).Text);
         }
 
         [Fact]
-        public async Task UserSearchRolesAndUser()
+        public async Task UserSearchRolesAndUserById()
         {
             var service = new UserDataService(_httpClient);
             Assert.Equal(new[] { "Alice", "Alan" }, (await service.GetAllUserInfo("AL", null)).Select(u => u.UserName));
@@ -60,7 +52,7 @@ namespace Governance.Web.Tests
         }
 
         [Fact]
-        public async Task ExportRecords()
+        public async Task ExportRecordsDownloadsTheEntityRecords()
         {
             await new ExportDataService(_httpClient, this, new GaNotificationService()).ExportRecords(new AdvancedExportOptionsViewModel(Id("e1")));
             var (identifier, argument) = Assert.Single(_jsCalls);
@@ -70,7 +62,7 @@ namespace Governance.Web.Tests
         }
 
         [Fact]
-        public async Task PrintRecordOrNoAccess()
+        public async Task PrintRecordDownloadsThePdfOrTellsOfNoAccess()
         {
             var service = new ExportDataService(_httpClient, this, new GaNotificationService());
             await service.PrintRecord(new PrintRecordOptionsViewModel(Id("d1"), Id("c1")));

@@ -1,5 +1,4 @@
-// Stand-in for the maker's shared Blazor UI library, CALVONOR.Shared.UI.Blazor, which no registry
-// serves: only the members that Governance.Web calls.
+// Stand-in for the maker's shared Blazor UI library, which no registry serves: the called members.
 using System;
 
 namespace CALVONOR.Shared.UI.Blazor

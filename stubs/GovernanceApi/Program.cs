@@ -1,6 +1,5 @@
 // Stand-in for the Governance API server: answers the services' calls from the JSON file named by
 // the setting "data" (--data FILE), else from the data.json beside it.
-using System.Text;
 using System.Text.Json;
 using CALVONOR.Shared.UI.Blazor;
 using Governance.ViewModel;
@@ -19,7 +18,7 @@ app.MapGet("/api/entities/data", (int? skip, int? take)
 app.MapGet("/api/entities/fields", (Guid[] entityId) => entityId.Distinct().ToDictionary(id => id, id => data.Fields.GetValueOrDefault(id) ?? new()));
 app.MapGet("/api/entities/field-groups", (Guid[] entityId) => entityId.Distinct().ToDictionary(id => id, id => data.FieldGroups.GetValueOrDefault(id) ?? new()));
 
-// The file id is the entity's id; the record names stand in for the .xlsx, the name for the PDF.
+// Record names stand in for the .xlsx and the PDF.
 app.MapPost("/api/records/export", (AdvancedExportOptionsViewModel options) => Results.Json(options.EntityId.ToString()));
 app.MapGet("/api/records/export/download", (Guid fileId) => string.Join("\n", data.Records.Where(r => r.EntityId == fileId).Select(r => r.Name)));
 
@@ -27,7 +26,7 @@ app.MapPost("/api/record/print/filename", (PrintRecordOptionsViewModel options)
     => data.Records.FirstOrDefault(r => r.Id == options.RecordId) is { } record ? Results.Text(record.Name + ".pdf") : Results.NotFound());
 app.MapPost("/api/record/print/data", (PrintRecordOptionsViewModel options)
     => data.Records.FirstOrDefault(r => r.Id == options.RecordId && r.Users.Contains(options.UserId)) is { } record
-        ? Results.Bytes(Encoding.UTF8.GetBytes(record.Name), "application/pdf") : Results.NotFound());
+        ? Results.Text(record.Name, "application/pdf") : Results.NotFound());
 
 app.MapPost("/api/users/search", (UserSearchRequestViewModel request) => data.Users
     .Where(u => u.Name.Contains(request.SearchText ?? "", StringComparison.OrdinalIgnoreCase) && (request.RoleId == null || u.Roles.Contains(request.RoleId.Value)))
