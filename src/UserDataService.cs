@@ -37,9 +37,8 @@ namespace Governance.Web.Services
                 RoleId = roleRequired
             };
             var result = await _httpClient.PostAsJsonAsync("api/users/search", request);
+            result.EnsureSuccessStatusCode();
 
-            // The status code is not checked, so an error body is parsed as the result and can
-            // throw if it is not a user list.
             return await result.Content.ReadFromJsonAsync<IEnumerable<UserInfo>>() ?? new List<UserInfo>()  ;
         }
 
