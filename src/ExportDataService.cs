@@ -51,20 +51,20 @@ namespace Governance.Web.Services
 				return;
 
 			var filename = await response.Content.ReadAsStringAsync();
-			var response2 = await _httpClient.PostAsJsonAsync($"/api/record/print/data", options);
+			var dataResponse = await _httpClient.PostAsJsonAsync($"/api/record/print/data", options);
 			// Not found is reported to the user, then the success check below still ends the
 			// method.
-			if (response2.StatusCode == HttpStatusCode.NotFound)
+			if (dataResponse.StatusCode == HttpStatusCode.NotFound)
 			{
 				_gaNotificationService.ShowErrorMessage("User selected does not have access to record");
 
 			}
 
-			if (!response2.IsSuccessStatusCode)
+			if (!dataResponse.IsSuccessStatusCode)
 				return;
 
 			// The bytes are handed to the browser script whole, so the full PDF is held in memory.
-			var data = await response2.Content.ReadAsByteArrayAsync() ;
+			var data = await dataResponse.Content.ReadAsByteArrayAsync() ;
 			await _jsRuntime.InvokeVoidAsync("downloadFromByteArray.download", new { Stream = data, FileName = filename, MimeType = "application/pdf" });
 		}
 
